@@ -275,7 +275,7 @@ public class CarPlay_02 : MonoBehaviour
 			}
 			else
 			{
-				if (!(this.SteerInput * 10f <= -0.4f) && !(this.SteerInput >= 0.4f))
+				if (!(this.SteerInput * 10f <= -0.4f) && !(this.SteerInput * 10f >= 0.4f))
 				{
 					this.anim = false;
 				}

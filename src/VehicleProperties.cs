@@ -90,8 +90,8 @@ public class VehicleProperties : MonoBehaviour
         labels.normal.textColor = Color.red;
         labels.fontStyle = FontStyle.Bold;
         labels.fontSize = 24;
-        // The score is read and shown only while the saved value is 0.
-        if (PlayerPrefs.GetInt("ScorePrefs") == 0)
+        // The saved balance is read and shown when it is not 0.
+        if (PlayerPrefs.GetInt("ScorePrefs") != 0)
         {
             score = PlayerPrefs.GetInt("ScorePrefs");
             GUI.Label(new Rect(10f, 10f, 200f, 30f), "Dollers are : " + score, labels);
@@ -237,9 +237,8 @@ public class VehicleProperties : MonoBehaviour
                     locked = false;
                     score -= price;
                     print("You have now" + score);
-                    // The saved score is written as 0, not the reduced score. The local score
-                    // keeps the difference, for example 500 - 300 = 200.
-                    PlayerPrefs.SetInt("ScorePrefs", 0);
+                    // What is left is saved, for example 500 - 300 = 200.
+                    PlayerPrefs.SetInt("ScorePrefs", score);
                 }
                 if (locked)
                 {
@@ -264,7 +263,7 @@ public class VehicleProperties : MonoBehaviour
                     locked = false;
                     score -= price;
                     print("You have now" + score);
-                    PlayerPrefs.SetInt("ScorePrefs", 0);
+                    PlayerPrefs.SetInt("ScorePrefs", score);
                 }
                 if (locked)
                 {
@@ -287,7 +286,7 @@ public class VehicleProperties : MonoBehaviour
                     locked = false;
                     score -= price;
                     print("You have now" + score);
-                    PlayerPrefs.SetInt("ScorePrefs", 0);
+                    PlayerPrefs.SetInt("ScorePrefs", score);
                 }
                 if (locked)
                 {
@@ -311,7 +310,7 @@ public class VehicleProperties : MonoBehaviour
                     locked = false;
                     score -= price;
                     print("You have now" + score);
-                    PlayerPrefs.SetInt("ScorePrefs", 0);
+                    PlayerPrefs.SetInt("ScorePrefs", score);
                 }
                 if (locked)
                 {
