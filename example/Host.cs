@@ -12,6 +12,9 @@ public class Host
 {
     private readonly TextWriter output;
 
+    /// <summary>The scene loaded last.</summary>
+    public string Scene { get; private set; }
+
     public Host(TextWriter output)
     {
         this.output = output;
@@ -106,6 +109,7 @@ public class Host
             throw new ArgumentException("no scene " + scene);
         Engine.Clear();
         build();
+        Scene = scene;
         output.WriteLine("loaded " + scene);
     }
 
