@@ -90,7 +90,7 @@ public class Host
                     break;
             }
         }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is MissingMemberException)
+        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is InvalidCastException || e is ArgumentException || e is MissingMemberException)
         {
             output.WriteLine("cannot " + line + ": " + e.Message);
         }

@@ -61,12 +61,16 @@ public class RaceTests : Session
         RaceToGo();
         Do("key down", "frames 1");
         Assert.Equal(new[] { -25f, -25f, -25f, -25f }, Torques("motor"));
-        Do("release down", "touch 1100 100", "frames 1", "untouch", "frames 1");
+        Do("release down", "touch 1100 100", "frames 1");
+        Assert.Equal(new[] { 15f, 15f, 15f, 15f }, Torques("motor"));
+        Do("untouch", "frames 1");
         Assert.Equal(new[] { 25f, 25f, 25f, 25f }, Torques("brake"));
         Do("set Car0/WheelRR WheelCollider.rpm 900", "frames 1");
         Assert.Equal(new[] { 0f, 0f, 0f, 0f }, Torques("motor"));
         Do("editor 0", "tilt 0.5", "axis Horizontal 0.9", "frames 1");
         Assert.Equal(12.6f, Get<WheelCollider>("Car0/WheelFR").steerAngle, 3);
+        Do("set Car0 Rigidbody.velocity 0,0,16", "frames 2");
+        Assert.Equal(5.6f, Get<WheelCollider>("Car0/WheelFR").steerAngle, 3);
         int points = Racing_Car_01.scoring;
         Do("set Car0 Rigidbody.velocity 0,0,6", "frames 5");
         Assert.Equal(points - 5, Racing_Car_01.scoring);
