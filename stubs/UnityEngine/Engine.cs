@@ -111,7 +111,7 @@ namespace UnityEngine
         private static void SendAll(string message)
         {
             foreach (MonoBehaviour behaviour in Live(true))
-                if (behaviour.enabled && behaviour.gameObject.activeInHierarchy)
+                if (behaviour.started && behaviour.enabled && behaviour.gameObject.activeInHierarchy)
                     Send(behaviour, message);
         }
 
@@ -156,16 +156,16 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 1280;
+        public static int width { get; set; }
 
-        public static int height { get; set; } = 720;
+        public static int height { get; set; }
     }
 
     public static class Application
     {
         public static int targetFrameRate { get; set; }
 
-        public static bool isEditor { get; set; } = true;
+        public static bool isEditor { get; set; }
 
         /// <summary>The level asked for in this frame, which the host loads after it.</summary>
         public static string loadingLevel { get; set; }
