@@ -96,10 +96,7 @@ public static class Scenes
             drive.mainCamera = camera;
             drive.text = text;
             drive.timeText = timeText;
-            drive.WheelFL = Wheel(car, "WheelFL");
-            drive.WheelFR = Wheel(car, "WheelFR");
-            drive.WheelRL = Wheel(car, "WheelRL");
-            drive.WheelRR = Wheel(car, "WheelRR");
+            Wheels(drive, car);
             drive.WheelFL_2 = Make("WheelFL_2", car).transform;
             drive.WheelFR_2 = Make("WheelFR_2", car).transform;
             drive.WheelRL_2 = Make("WheelRL_2", car).transform;
@@ -147,6 +144,15 @@ public static class Scenes
         return root;
     }
 
+    /// <summary>Four grounded wheels, under the field names that every car script uses.</summary>
+    private static void Wheels(dynamic script, GameObject car)
+    {
+        script.WheelFL = Wheel(car, "WheelFL");
+        script.WheelFR = Wheel(car, "WheelFR");
+        script.WheelRL = Wheel(car, "WheelRL");
+        script.WheelRR = Wheel(car, "WheelRR");
+    }
+
     private static WheelCollider Wheel(GameObject car, string name)
     {
         WheelCollider wheel = Make(name, car).AddComponent<WheelCollider>();
@@ -167,10 +173,7 @@ public static class Scenes
         GameObject body = car.gameObject;
         body.AddComponent<Rigidbody>();
         body.AddComponent<AudioSource>();
-        car.WheelFL = Wheel(body, "WheelFL");
-        car.WheelFR = Wheel(body, "WheelFR");
-        car.WheelRL = Wheel(body, "WheelRL");
-        car.WheelRR = Wheel(body, "WheelRR");
+        Wheels(car, body);
         car.TireFrontLeftMesh = Make("TireFrontLeftMesh", body).transform;
         car.TireFrontRightMesh = Make("TireFrontRightMesh", body).transform;
         car.TireRareLeftMesh = Make("TireRareLeftMesh", body).transform;
