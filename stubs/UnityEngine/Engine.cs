@@ -15,8 +15,8 @@ namespace UnityEngine
     public static class Engine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        private static readonly List<IEnumerator> routines = new List<IEnumerator>();
-        private static readonly Dictionary<IEnumerator, float> resumeAt = new Dictionary<IEnumerator, float>();
+        /// <summary>Each running coroutine, with the game time it resumes at.</summary>
+        private static readonly Dictionary<IEnumerator, float> routines = new Dictionary<IEnumerator, float>();
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         public static IReadOnlyList<GameObject> Objects
@@ -27,12 +27,12 @@ namespace UnityEngine
         /// <summary>One frame: Awake and Start where due, FixedUpdate, Update, coroutines, LateUpdate, OnGUI, OnDrawGizmos.</summary>
         public static void Frame()
         {
-            foreach (MonoBehaviour behaviour in Live(false).Where(b => !b.awoken))
+            foreach (MonoBehaviour behaviour in Live().Where(b => !b.awoken))
             {
                 behaviour.awoken = true;
                 Send(behaviour, "Awake");
             }
-            foreach (MonoBehaviour behaviour in Live(true).Where(b => !b.started))
+            foreach (MonoBehaviour behaviour in Live().Where(b => b.enabled && !b.started))
             {
                 behaviour.started = true;
                 Send(behaviour, "Start");
@@ -41,8 +41,8 @@ namespace UnityEngine
             if (Time.timeScale > 0)
                 SendAll("FixedUpdate");
             SendAll("Update");
-            foreach (IEnumerator routine in routines.ToList())
-                if (Time.time >= resumeAt[routine] - 0.0001f)
+            foreach (IEnumerator routine in routines.Keys.ToList())
+                if (Time.time >= routines[routine] - 0.0001f)
                     Advance(routine);
             SendAll("LateUpdate");
             GUI.drawn.Clear();
@@ -72,7 +72,6 @@ namespace UnityEngine
         {
             objects.Clear();
             routines.Clear();
-            resumeAt.Clear();
             GUI.drawn.Clear();
             Gizmos.drawn.Clear();
         }
@@ -88,29 +87,24 @@ namespace UnityEngine
             Application.loadingLevel = null;
         }
 
-        internal static void StartRoutine(IEnumerator routine)
-        {
-            routines.Add(routine);
-            Advance(routine);
-        }
-
-        private static void Advance(IEnumerator routine)
+        /// <summary>Runs a coroutine to its next yield and notes when it resumes; a finished one is dropped.</summary>
+        internal static void Advance(IEnumerator routine)
         {
             if (routine.MoveNext())
-                resumeAt[routine] = Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : 0);
+                routines[routine] = Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : 0);
             else
                 routines.Remove(routine);
         }
 
-        private static List<MonoBehaviour> Live(bool enabledOnly)
+        /// <summary>The behaviours on active objects, as the frame step starts.</summary>
+        private static List<MonoBehaviour> Live()
         {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>())
-                .Where(b => !enabledOnly || b.enabled).ToList();
+            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList();
         }
 
         private static void SendAll(string message)
         {
-            foreach (MonoBehaviour behaviour in Live(true))
+            foreach (MonoBehaviour behaviour in Live())
                 if (behaviour.started && behaviour.enabled && behaviour.gameObject.activeInHierarchy)
                     Send(behaviour, message);
         }

@@ -193,7 +193,7 @@ namespace UnityEngine
         /// <summary>Runs the routine up to its first yield now, and on from there in the engine's loop.</summary>
         public void StartCoroutine(IEnumerator routine)
         {
-            Engine.StartRoutine(routine);
+            Engine.Advance(routine);
         }
 
         public void StartCoroutine_Auto(IEnumerator routine)
