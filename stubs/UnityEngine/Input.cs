@@ -77,8 +77,9 @@ namespace UnityEngine
 
         public static void Press(string key)
         {
-            if (held.Add(Key(key)))
-                down.Add(Key(key));
+            KeyCode code = Key(key);
+            if (held.Add(code))
+                down.Add(code);
         }
 
         public static void Release(string key)
