@@ -209,8 +209,8 @@ public class CarPlay_01 : MonoBehaviour
         // rpm / 60 * 360 is degrees per second. 600 rpm over 0.02 s turns 72 degrees.
         TireFrontLeftMesh.Rotate(WheelFL.rpm / 60 * 360 * Time.deltaTime, 0, 0);
         TireFrontRightMesh.Rotate(WheelFR.rpm / 60 * 360 * Time.deltaTime, 0, 0);
-        TireRareLeftMesh.Rotate(WheelRR.rpm / 60 * 360 * Time.deltaTime, 0, 0);
-        TireRareRightMesh.Rotate(WheelRL.rpm / 60 * 360 * Time.deltaTime, 0, 0);
+        TireRareLeftMesh.Rotate(WheelRL.rpm / 60 * 360 * Time.deltaTime, 0, 0);
+        TireRareRightMesh.Rotate(WheelRR.rpm / 60 * 360 * Time.deltaTime, 0, 0);
 
         WheelFL.steerAngle = 30 * (SteerInput);
         WheelFR.steerAngle = 30 * (SteerInput);

@@ -257,8 +257,8 @@ public class CarPlay_02 : MonoBehaviour
 		// rpm / 60 * 360 is degrees per second. 120 rpm spins the mesh 720 degrees a second.
 		this.TireFrontLeftMesh.Rotate(this.WheelFL.rpm / (float)60 * (float)360 * Time.deltaTime, (float)0, (float)0);
 		this.TireFrontRightMesh.Rotate(this.WheelFR.rpm / (float)60 * (float)360 * Time.deltaTime, (float)0, (float)0);
-		this.TireRareLeftMesh.Rotate(this.WheelRR.rpm / (float)60 * (float)360 * Time.deltaTime, (float)0, (float)0);
-		this.TireRareRightMesh.Rotate(this.WheelRL.rpm / (float)60 * (float)360 * Time.deltaTime, (float)0, (float)0);
+		this.TireRareLeftMesh.Rotate(this.WheelRL.rpm / (float)60 * (float)360 * Time.deltaTime, (float)0, (float)0);
+		this.TireRareRightMesh.Rotate(this.WheelRR.rpm / (float)60 * (float)360 * Time.deltaTime, (float)0, (float)0);
 		// SteerInput lies in [-1, 1], so the wheels turn at most 30 degrees.
 		this.WheelFL.steerAngle = (float)30 * this.SteerInput;
 		this.WheelFR.steerAngle = (float)30 * this.SteerInput;

@@ -12,6 +12,8 @@ public class LightsController : MonoBehaviour
 	public float indicatorDelayBetweenFlashes;
 	public GameObject leftindicator;
 	public GameObject rightindicator;
+	private Coroutine leftFlasher;
+	private Coroutine rightFlasher;
 
 	public LightsController()
 	{
@@ -38,10 +40,14 @@ public class LightsController : MonoBehaviour
 			if (!this.leftIndicatorEnabled)
 			{
 				// Turning one side on switches the other off. That flasher ends at its next loop
-				// check.
+				// check; a flasher of this side that has not got there yet is stopped.
 				this.rightIndicatorEnabled = false;
 				this.leftIndicatorEnabled = true;
-				this.StartCoroutine_Auto(this.LeftIndicatorFlasher());
+				if (this.leftFlasher != null)
+				{
+					this.StopCoroutine(this.leftFlasher);
+				}
+				this.leftFlasher = this.StartCoroutine_Auto(this.LeftIndicatorFlasher());
 			}
 			else
 			{
@@ -54,7 +60,11 @@ public class LightsController : MonoBehaviour
 			{
 				this.leftIndicatorEnabled = false;
 				this.rightIndicatorEnabled = true;
-				this.StartCoroutine_Auto(this.RightIndicatorFlasher());
+				if (this.rightFlasher != null)
+				{
+					this.StopCoroutine(this.rightFlasher);
+				}
+				this.rightFlasher = this.StartCoroutine_Auto(this.RightIndicatorFlasher());
 			}
 			else
 			{
@@ -65,7 +75,7 @@ public class LightsController : MonoBehaviour
 
 	/// <summary>
 	/// Toggles visibility every indicatorDelayBetweenFlashes seconds while enabled. When stopped,
-	/// the light stays in its last state, on or off.
+	/// the light is hidden.
 	/// </summary>
 	public IEnumerator LeftIndicatorFlasher()
 	{
@@ -74,6 +84,7 @@ public class LightsController : MonoBehaviour
 			this.leftindicator.GetComponent<Renderer>().enabled = !this.leftindicator.GetComponent<Renderer>().enabled;
 			yield return new WaitForSeconds(this.indicatorDelayBetweenFlashes);
 		}
+		this.leftindicator.GetComponent<Renderer>().enabled = false;
 	}
 
 	public IEnumerator RightIndicatorFlasher()
@@ -83,5 +94,6 @@ public class LightsController : MonoBehaviour
 			this.rightindicator.GetComponent<Renderer>().enabled = !this.rightindicator.GetComponent<Renderer>().enabled;
 			yield return new WaitForSeconds(this.indicatorDelayBetweenFlashes);
 		}
+		this.rightindicator.GetComponent<Renderer>().enabled = false;
 	}
 }

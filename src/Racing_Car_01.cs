@@ -132,6 +132,8 @@ public float indicatorDelayBetweenFlashes= 0.5f;
 
 public GameObject leftindicator;
 public GameObject rightindicator;
+private Coroutine leftFlasher;
+private Coroutine rightFlasher;
 /// <summary>
 /// Resets the stored parking flag and the mode, so a result screen from an earlier run cannot show
 /// before this run's bay collision sets it again.
@@ -327,9 +329,9 @@ public virtual void OnCollisionEnter (Collision cool) {
 						
 						Time.timeScale = 0;
 				}
-			// Only health below zero ends the game here, with a 100 point penalty. The total is
+			// Health at or below zero ends the game here, with a 100 point penalty. The total is
 			// clamped back to 0 in OnGUI.
-			if (health < 0) { //This value will be not picked
+			if (health <= 0) { //This value will be not picked
 						Debug.Log("game over at" + health + "Health");
 						scoring = scoring - 100;
 						PlayerPrefs.SetInt("ScorePrefs",scoring);
@@ -535,6 +537,7 @@ public virtual void OnGUI () {
 						pauseBoolean = false;
 						Time.timeScale = 1;
 							race_mode = "Idle";
+							CarSound.audio.UnPause();
 					}
 					
 					if (GUI.Button(new Rect(Screen.width*0.65f-Screen.width*0.3f, Screen.height*0.335f-(Screen.height*-0.2f), Screen.width*0.1f * 2.39f, Screen.height*0.2f*1.4f), string.Empty, MainMenuBtn))
@@ -543,7 +546,8 @@ public virtual void OnGUI () {
 							race_mode = "Idle";
 							}
 					
-					CarSound.audio.Pause();
+					// Resume clears the flag above, so the sound it resumed goes on.
+					if (pauseBoolean == true) CarSound.audio.Pause();
 			}
 			
 			// Keeps the score from going below zero, since both the speed penalty in Update and
@@ -566,6 +570,8 @@ public virtual void OnGUI () {
 /// keyboard axis in the editor and from the tilt sensor on a device.
 /// </summary>
 public virtual void Update () {
+			// While time is frozen (paused or a result screen) nothing drives, scores or burns fuel.
+			if (Time.timeScale == 0) return;
 			if (start==true) {
 							
 						if(Application.isEditor)
@@ -610,11 +616,10 @@ public virtual void Update () {
 
 						CurSpeed = (int)(rigidbody.velocity.magnitude * 2f);
 
-						// Drive torque is applied only while all four wheels are below 800 rpm;
-						// above that it is set to zero. The checks below add up, so the last
-						// matching one sets the torque. Fuel is taken for every check that
-						// matches: above 15 it loses 0.07 per frame, or 0.08 while the up key is
-						// held.
+						// Drive torque is applied only while the up key is held and all four
+						// wheels are below 800 rpm; otherwise it is set to zero. The checks below
+						// add up, so the last matching one sets the torque. Fuel is taken for
+						// every check that matches: above 15 it loses 0.08 per frame.
 						if(WheelRL.rpm < 800 && WheelRR.rpm < 800 && WheelFR.rpm < 800 && WheelFL.rpm < 800)
 						{
 								if(Input.GetKey("up"))
@@ -624,27 +629,29 @@ public virtual void Update () {
 										SetBrakeTorque(0);
 										fuel -= 0.01f;
 								}
-								// These speed checks do not depend on the up key, so torque and
-								// fuel use continue while the speed stays above 10.
-								if(CurSpeed > 10)
+								else
+										SetMotorTorque(0);
+								// The speed checks need the up key too, so torque and fuel use
+								// stop when it is released.
+								if(Input.GetKey("up") && CurSpeed > 10)
 								{
 										CurGear = 2;
 										SetMotorTorque(15);
 										fuel -= 0.01f;
 								}
-								if(CurSpeed > 12)
+								if(Input.GetKey("up") && CurSpeed > 12)
 								{
 										CurGear = 3;
 										SetMotorTorque(20);
 										fuel -= 0.02f;
 								}
-								if(CurSpeed > 14)
+								if(Input.GetKey("up") && CurSpeed > 14)
 								{
 										CurGear = 4;
 										SetMotorTorque(25);
 										fuel -= 0.02f;
 								}
-								if(CurSpeed > 15)
+								if(Input.GetKey("up") && CurSpeed > 15)
 								{
 										CurGear = 4;
 										SetMotorTorque(30);
@@ -665,7 +672,8 @@ public virtual void Update () {
 								{
 										rightIndicatorEnabled = false;
 										leftIndicatorEnabled = true;
-										StartCoroutine(LeftIndicatorFlasher());
+										if(leftFlasher != null) StopCoroutine(leftFlasher);
+										leftFlasher = StartCoroutine(LeftIndicatorFlasher());
 								}
 								else
 								{
@@ -680,7 +688,8 @@ public virtual void Update () {
 								{
 										leftIndicatorEnabled = false;
 										rightIndicatorEnabled = true;
-										StartCoroutine(RightIndicatorFlasher());
+										if(rightFlasher != null) StopCoroutine(rightFlasher);
+										rightFlasher = StartCoroutine(RightIndicatorFlasher());
 								}
 								else
 								{
@@ -703,13 +712,15 @@ public virtual void Update () {
 										if(CarRectB.Contains(touchPos) && WheelRL.rpm > 10 && WheelRR.rpm > 10)
 												SetMotorTorque(-35);
 
-										if(indicatorB.Contains(touchPos))
+										// An indicator area switches once a touch, as the finger comes down.
+										if(indicatorB.Contains(touchPos) && touch.phase == TouchPhase.Began)
 										{
 												if(!leftIndicatorEnabled)
 												{
 														rightIndicatorEnabled = false;
 														leftIndicatorEnabled = true;
-														StartCoroutine(LeftIndicatorFlasher());
+														if(leftFlasher != null) StopCoroutine(leftFlasher);
+														leftFlasher = StartCoroutine(LeftIndicatorFlasher());
 												}
 												else
 												{
@@ -719,13 +730,14 @@ public virtual void Update () {
 												indiL.enabled = !indiL.enabled;
 										}
 
-										if(indicatorB1.Contains(touchPos))
+										if(indicatorB1.Contains(touchPos) && touch.phase == TouchPhase.Began)
 										{
 												if(!rightIndicatorEnabled)
 												{
 														leftIndicatorEnabled = false;
 														rightIndicatorEnabled = true;
-														StartCoroutine(RightIndicatorFlasher());
+														if(rightFlasher != null) StopCoroutine(rightFlasher);
+														rightFlasher = StartCoroutine(RightIndicatorFlasher());
 												}
 												else
 												{
@@ -795,13 +807,13 @@ public virtual void Update () {
 								WheelFL.steerAngle = 1.4f * SteerAngle * Input.acceleration.x;
 						}
 
-						// These checks run in order. The last one covers every speed under 30, so
-						// at those speeds the result is always 18.
+						// These checks run in order, so the last matching one sets the angle: 18 up
+						// to 15, then 15, 12 and 8 above 25.
 						if(CurSpeed > 10) SteerAngle = 18;
 						if(CurSpeed > 15) SteerAngle = 15;
 						if(CurSpeed > 20) SteerAngle = 12;
 						if(CurSpeed > 25) SteerAngle = 8;
-						if(CurSpeed < 30) SteerAngle = 18;
+						if(CurSpeed <= 10) SteerAngle = 18;
 
 						if(Input.GetAxis("Horizontal") > 0.2f && !anim)
 								anim = true;
@@ -837,8 +849,8 @@ public virtual void Update () {
 								int minutes = (int)((time - Time.time) / 60f);
 								int seconds = (int)((time - Time.time) % 60f);
 								int tenths = (int)((time - Time.time) * 10 % 10);
-								timeText.text = string.Empty + (time - Time.time);
 								timeStr = string.Format("{0}:{1}:{2}", minutes, seconds, tenths);
+								timeText.text = timeStr;
 
 								float x = (Screen.width * 0.5f - timeText.GetScreenRect().width / 2) / Screen.width;
 								Vector3 pos = timeText.transform.position;
@@ -886,7 +898,7 @@ public virtual void StartGame () {
 		}
 /// <summary>
 /// Toggles the left lamp every indicatorDelayBetweenFlashes seconds until the flag is cleared.
-/// Clearing the flag stops the loop at the next tick, leaving the lamp as it was.
+/// Clearing the flag stops the loop at the next tick, and the lamp goes out.
 /// </summary>
 public virtual IEnumerator LeftIndicatorFlasher () {
 			while(leftIndicatorEnabled)
@@ -895,6 +907,8 @@ public virtual IEnumerator LeftIndicatorFlasher () {
 			indiL.enabled = !indiL.enabled;
 			yield return new WaitForSeconds(indicatorDelayBetweenFlashes);
 			}
+			leftindicator.renderer.enabled = false;
+			indiL.enabled = false;
 		}
 public virtual IEnumerator RightIndicatorFlasher () {
 			while(rightIndicatorEnabled)
@@ -903,6 +917,8 @@ public virtual IEnumerator RightIndicatorFlasher () {
 			indiR.enabled = !indiR.enabled;
 			yield return new WaitForSeconds(indicatorDelayBetweenFlashes);
 			}
+			rightindicator.renderer.enabled = false;
+			indiR.enabled = false;
 		}
 /// <summary>
 /// The same torque goes to all four wheels, so the car is four-wheel drive.

@@ -43,10 +43,14 @@ public class RaceTests : Session
         Do("key up", "frames 1");
         Assert.Equal(new[] { 15f, 15f, 15f, 15f }, Torques("motor"));
         Assert.Equal(99.99f, Car.fuel, 3);
-        Do("release up", "set Car0 Rigidbody.velocity 8,0,0", "frames 1");
+        Do("set Car0 Rigidbody.velocity 8,0,0", "frames 1");
         Assert.Equal(new[] { 30f, 30f, 30f, 30f }, Torques("motor"));
+        float fuel = Car.fuel;
+        Do("release up", "frames 1");
+        Assert.Equal(new[] { 0f, 0f, 0f, 0f }, Torques("motor"));
+        Assert.Equal(fuel, Car.fuel);
         Do("axis Horizontal 0.5", "set Car0/WheelFL WheelCollider.rpm 60", "frames 1");
-        Assert.Equal(12.6f, Get<WheelCollider>("Car0/WheelFL").steerAngle, 3);
+        Assert.Equal(10.5f, Get<WheelCollider>("Car0/WheelFL").steerAngle, 3);
         Assert.Equal("LWTLA", Get<Animation>("Car0").playing);
         Assert.True(Host.Find("Car0").transform.eulerAngles.z > 180);
         Assert.Equal(7.2f, Host.Find("Car0/WheelFL_2").transform.eulerAngles.x, 2);
@@ -93,9 +97,15 @@ public class RaceTests : Session
         Assert.True(Get<Renderer>("Car0/rightindicator").enabled);
         Do("frames 50");
         Assert.False(Get<Renderer>("Car0/leftindicator").enabled);
-        Do("touch 500 130", "frames 1", "untouch", "frames 1");
+        Do("touch 500 130", "frames 2", "untouch", "frames 1");
         Assert.True(Car.leftIndicatorEnabled);
         Assert.False(Car.rightIndicatorEnabled);
+        Assert.True(Get<Renderer>("Car0/leftindicator").enabled);
+        Do("key U", "frames 1", "release U", "key U", "frames 1");
+        Assert.False(Get<Renderer>("Car0/leftindicator").enabled);
+        Do("frames 24");
+        Assert.False(Get<Renderer>("Car0/leftindicator").enabled);
+        Do("frames 1");
         Assert.True(Get<Renderer>("Car0/leftindicator").enabled);
     }
 
@@ -110,6 +120,12 @@ public class RaceTests : Session
         Assert.False(Get<Renderer>("Police/leftindicator").enabled);
         Do("release U", "key I", "frames 1");
         Assert.False(Get<LightsController>("Police").leftIndicatorEnabled);
+        Assert.True(Get<Renderer>("Police/rightindicator").enabled);
+        Do("release I", "key I", "frames 1", "release I", "key I", "frames 1");
+        Assert.False(Get<Renderer>("Police/rightindicator").enabled);
+        Do("frames 24");
+        Assert.False(Get<Renderer>("Police/rightindicator").enabled);
+        Do("frames 1");
         Assert.True(Get<Renderer>("Police/rightindicator").enabled);
     }
 
@@ -136,6 +152,7 @@ public class RaceTests : Session
     [InlineData(100, 1000, "park")]
     [InlineData(60, 500, "park2")]
     [InlineData(30, 0, "noPts")]
+    [InlineData(0, -100, "gmaeOVer")]
     public void Parking_HealthBands(int health, int points, string flag)
     {
         RaceToGo();
@@ -149,7 +166,7 @@ public class RaceTests : Session
     {
         Do("pref ScorePrefs 150");
         RaceToGo();
-        Do("set Car0 Racing_Car_01.health 5", "collide Car0 B1");
+        Do("set Car0 Racing_Car_01.health 10", "collide Car0 B1");
         Assert.True(Car.gmaeOVer);
         Assert.Equal(50, PlayerPrefs.GetInt("ScorePrefs"));
         Assert.Equal(0f, Time.timeScale);
@@ -187,16 +204,22 @@ public class RaceTests : Session
     public void Pause_FreezesThenResumes()
     {
         RaceToGo();
+        Do("key up", "set Car0 Rigidbody.velocity 8,0,0", "frames 1");
         Click("Paus");
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("Pause", Racing_Car_01.race_mode);
-        float frozen = Time.time;
+        float frozen = Time.time, fuel = Car.fuel;
+        int points = Racing_Car_01.scoring;
         Do("frames 2");
         Assert.Equal(frozen, Time.time);
+        Assert.Equal(fuel, Car.fuel);
+        Assert.Equal(points, Racing_Car_01.scoring);
+        Assert.False(Get<AudioSource>("Car0/CarSound").isPlaying);
         Assert.Contains("pauseDialogue", Drawn("texture"));
         Click("ResumeBtn");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("Idle", Racing_Car_01.race_mode);
+        Assert.True(Get<AudioSource>("Car0/CarSound").isPlaying);
         Do("frames 1");
         Assert.DoesNotContain("pauseDialogue", Drawn("texture"));
     }
@@ -225,8 +248,7 @@ public class RaceTests : Session
         RaceToGo();
         Do("frames 62");
         Assert.True(Host.Find("timeText").activeSelf);
-        Assert.StartsWith("2.7", Get<GUIText>("timeText").text);
-        Assert.Equal("0:2:7", Racing_Car_01.timeStr);
+        Assert.Equal("0:2:7", Get<GUIText>("timeText").text);
     }
 
     [Fact]

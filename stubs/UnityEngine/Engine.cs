@@ -96,6 +96,11 @@ namespace UnityEngine
                 routines.Remove(routine);
         }
 
+        internal static void Stop(IEnumerator routine)
+        {
+            routines.Remove(routine);
+        }
+
         /// <summary>The behaviours on active objects, as the frame step starts.</summary>
         private static List<MonoBehaviour> Live()
         {

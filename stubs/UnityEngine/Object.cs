@@ -191,15 +191,28 @@ namespace UnityEngine
         }
 
         /// <summary>Runs the routine up to its first yield now, and on from there in the engine's loop.</summary>
-        public void StartCoroutine(IEnumerator routine)
+        public Coroutine StartCoroutine(IEnumerator routine)
         {
             Engine.Advance(routine);
+            return new Coroutine { routine = routine };
         }
 
-        public void StartCoroutine_Auto(IEnumerator routine)
+        public Coroutine StartCoroutine_Auto(IEnumerator routine)
         {
-            StartCoroutine(routine);
+            return StartCoroutine(routine);
         }
+
+        /// <summary>The routine runs no further.</summary>
+        public void StopCoroutine(Coroutine routine)
+        {
+            Engine.Stop(routine.routine);
+        }
+    }
+
+    /// <summary>A running coroutine, as StartCoroutine hands it back.</summary>
+    public sealed class Coroutine
+    {
+        internal IEnumerator routine;
     }
 
     /// <summary>Position and rotation are kept in world space; the parent only orders the hierarchy.</summary>

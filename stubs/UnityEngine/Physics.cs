@@ -54,19 +54,32 @@ namespace UnityEngine
 
         public bool isPlaying { get; private set; }
 
+        private bool paused;
+
         public void Play()
         {
             isPlaying = true;
+            paused = false;
         }
 
         public void Stop()
         {
             isPlaying = false;
+            paused = false;
         }
 
+        /// <summary>A sound that plays is held, to go on at UnPause.</summary>
         public void Pause()
         {
+            paused |= isPlaying;
             isPlaying = false;
+        }
+
+        /// <summary>Only a held sound goes on; one that was not playing stays silent.</summary>
+        public void UnPause()
+        {
+            isPlaying |= paused;
+            paused = false;
         }
     }
 
