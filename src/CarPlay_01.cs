@@ -63,9 +63,9 @@ public class CarPlay_01 : MonoBehaviour
 
     void Awake()
     {
-        int temp = PlayerPrefs.GetInt("World");
-        level = PlayerPrefs.GetInt("Level" + temp + "Selected");
-        int temp2 = PlayerPrefs.GetInt("1");
+        int world = PlayerPrefs.GetInt("World");
+        level = PlayerPrefs.GetInt("Level" + world + "Selected");
+        PlayerPrefs.GetInt("1");
         // Knockout mode forces level 3, the widest braking window.
         if (PlayerPrefs.GetInt("Knockout") == 1)
             level = 3;

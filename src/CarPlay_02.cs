@@ -66,12 +66,12 @@ public class CarPlay_02 : MonoBehaviour
 			80,
 			100
 		};
-		this.MaxSpeed = (float)100;
-		this.Torque = (float)40;
-		this.MaxTorque = (float)1000;
-		this.Freno = (float)-20;
+		this.MaxSpeed = 100;
+		this.Torque = 40;
+		this.MaxTorque = 1000;
+		this.Freno = -20;
 		this.level = 1;
-		this.speed = (float)0.5;
+		this.speed = 0.5f;
 	}
 
 	public void Start()
@@ -86,8 +86,8 @@ public class CarPlay_02 : MonoBehaviour
 
 	public void Awake()
 	{
-		int @int = PlayerPrefs.GetInt("World");
-		this.level = PlayerPrefs.GetInt("Level" + @int + "Selected");
+		int world = PlayerPrefs.GetInt("World");
+		this.level = PlayerPrefs.GetInt("Level" + world + "Selected");
 		PlayerPrefs.GetInt("1");
 		// Knockout mode forces level 3, which brakes only at the widest bearing.
 		if (PlayerPrefs.GetInt("Knockout") == 1)
@@ -110,29 +110,29 @@ public class CarPlay_02 : MonoBehaviour
 	public void FixedUpdate()
 	{
 		// Extra angular drag damps spin at speed while the front-left wheel touches ground.
-		if (this.CurSpeed > (float)50 && this.WheelFL.isGrounded)
+		if (this.CurSpeed > 50 && this.WheelFL.isGrounded)
 		{
-			this.GetComponent<Rigidbody>().angularDrag = (float)8;
+			this.GetComponent<Rigidbody>().angularDrag = 8;
 		}
 		else
 		{
-			if (this.CurSpeed > (float)50 && !this.WheelFL.isGrounded)
+			if (this.CurSpeed > 50 && !this.WheelFL.isGrounded)
 			{
-				new WaitForSeconds((float)1.5);
-				this.GetComponent<Rigidbody>().angularDrag = (float)3;
+				new WaitForSeconds(1.5f);
+				this.GetComponent<Rigidbody>().angularDrag = 3;
 			}
 		}
 		if (this.WheelFL.isGrounded && this.WheelRR.isGrounded)
 		{
 			// Tipped past 45 degrees with both wheels down, device tilt rolls the body back
 			// upright.
-			if (Vector3.Angle(Vector3.up, this.transform.up) > (float)45 && Input.acceleration.x != (float)0)
+			if (Vector3.Angle(Vector3.up, this.transform.up) > 45 && Input.acceleration.x != 0)
 			{
-				this.GetComponent<Rigidbody>().AddRelativeTorque(Vector3.forward * (float)5000 * Input.acceleration.x);
+				this.GetComponent<Rigidbody>().AddRelativeTorque(Vector3.forward * 5000 * Input.acceleration.x);
 			}
 			else
 			{
-				this.GetComponent<Rigidbody>().angularDrag = (float)8;
+				this.GetComponent<Rigidbody>().angularDrag = 8;
 			}
 		}
 		else
@@ -140,19 +140,19 @@ public class CarPlay_02 : MonoBehaviour
 			// Airborne, W/S/A/D apply pitch and roll torque scaled by axis or tilt.
 			if (Input.GetKey(KeyCode.W))
 			{
-				this.GetComponent<Rigidbody>().AddRelativeTorque(Vector3.right * (float)1500 * Input.GetAxis("Vertical"));
+				this.GetComponent<Rigidbody>().AddRelativeTorque(Vector3.right * 1500 * Input.GetAxis("Vertical"));
 			}
 			if (Input.GetKey(KeyCode.S))
 			{
-				this.GetComponent<Rigidbody>().AddRelativeTorque(Vector3.left * (float)-1500 * Input.GetAxis("Vertical"));
+				this.GetComponent<Rigidbody>().AddRelativeTorque(Vector3.left * -1500 * Input.GetAxis("Vertical"));
 			}
 			if (Input.GetKey(KeyCode.D))
 			{
-				this.GetComponent<Rigidbody>().AddRelativeTorque(Vector3.back * (float)150 * Input.acceleration.x);
+				this.GetComponent<Rigidbody>().AddRelativeTorque(Vector3.back * 150 * Input.acceleration.x);
 			}
 			if (Input.GetKey(KeyCode.A))
 			{
-				this.GetComponent<Rigidbody>().AddRelativeTorque(Vector3.forward * (float)-150 * Input.acceleration.x);
+				this.GetComponent<Rigidbody>().AddRelativeTorque(Vector3.forward * -150 * Input.acceleration.x);
 			}
 		}
 	}
@@ -165,9 +165,9 @@ public class CarPlay_02 : MonoBehaviour
 			// the next frame.
 			if (contactPoint.otherCollider.name.Equals("Mesh"))
 			{
-				this.GetComponent<Rigidbody>().angularDrag = (float)0;
+				this.GetComponent<Rigidbody>().angularDrag = 0;
 				this.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
-				this.WheelRR.motorTorque = (float)0;
+				this.WheelRR.motorTorque = 0;
 			}
 		}
 	}
@@ -178,36 +178,36 @@ public class CarPlay_02 : MonoBehaviour
 		this.NavigateTowardsWaypoint();
 		this.CurrentSpeed = this.GetComponent<Rigidbody>().velocity.magnitude;
 		this.origin = this.transform.rotation;
-		this.toCenter.rotation = Quaternion.Euler(new Vector3((float)0, (float)0, (float)0));
+		this.toCenter.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
 		this.destination = this.toCenter.rotation;
 		this.toLeft.rotation = Quaternion.Euler(new Vector3(0, 50, this.toLeft.rotation.eulerAngles.x));
 		this.toRight.rotation = Quaternion.Euler(new Vector3(0, -50, this.toRight.rotation.eulerAngles.x));
 		// lean is reset every frame, so the Slerp fraction is just deltaTime. At 60 fps the body
 		// closes about 1/60 of the gap each frame.
-		this.lean = (float)0;
-		this.speed = (float)1;
+		this.lean = 0;
+		this.speed = 1;
 		// Halving angular velocity every frame keeps the car from spinning out.
 		this.GetComponent<Rigidbody>().angularVelocity = this.GetComponent<Rigidbody>().angularVelocity * 0.5f;
-		Vector3 vector = default(Vector3);
+		Vector3 angles;
 		if (this.SteerInput < -0.005f || Input.GetAxis("Horizontal") < -0.0015f)
 		{
 			// Yaw offset is 15 * SteerInput and roll is -50 * SteerInput. SteerInput 0.5 gives
 			// +7.5 and -25 degrees.
-			vector = new Vector3(0, (float)(15 * this.SteerInput) + this.transform.rotation.eulerAngles.y, (float)0 - this.SteerInput * (float)50);
-			this.toLeft.rotation = Quaternion.Euler(vector);
+			angles = new Vector3(0, 15 * this.SteerInput + this.transform.rotation.eulerAngles.y, 0 - this.SteerInput * 50);
+			this.toLeft.rotation = Quaternion.Euler(angles);
 			this.destination = this.toLeft.rotation;
 		}
 		else
 		{
 			if (this.SteerInput > 0.005f || Input.GetAxis("Horizontal") > 0.0015f)
 			{
-				vector = new Vector3(0, (float)(15 * this.SteerInput) + this.transform.rotation.eulerAngles.y, (float)0 - this.SteerInput * (float)50);
-				this.toRight.rotation = Quaternion.Euler(vector);
+				angles = new Vector3(0, 15 * this.SteerInput + this.transform.rotation.eulerAngles.y, 0 - this.SteerInput * 50);
+				this.toRight.rotation = Quaternion.Euler(angles);
 				this.destination = this.toRight.rotation;
 			}
 			else
 			{
-				this.toCenter.rotation = Quaternion.Euler(new Vector3(0, this.transform.rotation.eulerAngles.y, (float)0));
+				this.toCenter.rotation = Quaternion.Euler(new Vector3(0, this.transform.rotation.eulerAngles.y, 0));
 				this.destination = this.toCenter.rotation;
 			}
 		}
@@ -217,51 +217,51 @@ public class CarPlay_02 : MonoBehaviour
 		this.CurSpeed = 2f * this.GetComponent<Rigidbody>().velocity.magnitude;
 		// The checks cascade and the last true one wins, so CurSpeed 45 gives gear 4. Drive torque
 		// applies only while both rear wheels stay under 800 rpm.
-		if (this.WheelRR.rpm < (float)800 && this.WheelRL.rpm < (float)800)
+		if (this.WheelRR.rpm < 800 && this.WheelRL.rpm < 800)
 		{
-			if (this.CurSpeed > (float)0)
+			if (this.CurSpeed > 0)
 			{
 				this.CurGear = 1;
-				this.WheelRR.motorTorque = (float)10;
+				this.WheelRR.motorTorque = 10;
 			}
-			if (this.CurSpeed > (float)10)
+			if (this.CurSpeed > 10)
 			{
 				this.CurGear = 2;
-				this.WheelRR.motorTorque = (float)10;
+				this.WheelRR.motorTorque = 10;
 			}
-			if (this.CurSpeed > (float)20)
+			if (this.CurSpeed > 20)
 			{
 				this.CurGear = 3;
-				this.WheelRR.motorTorque = (float)10;
+				this.WheelRR.motorTorque = 10;
 			}
-			if (this.CurSpeed > (float)40)
+			if (this.CurSpeed > 40)
 			{
 				this.CurGear = 4;
-				this.WheelRR.motorTorque = (float)10;
+				this.WheelRR.motorTorque = 10;
 			}
-			if (this.CurSpeed > (float)60)
+			if (this.CurSpeed > 60)
 			{
 				this.CurGear = 4;
-				this.WheelRR.motorTorque = (float)10;
+				this.WheelRR.motorTorque = 10;
 			}
 		}
 		else
 		{
-			this.WheelRR.motorTorque = (float)0;
+			this.WheelRR.motorTorque = 0;
 		}
 		// Braking runs after the gear logic, so it overrides drive torque.
-		if (this.brakeApply && this.WheelRR.rpm > (float)15)
+		if (this.brakeApply && this.WheelRR.rpm > 15)
 		{
-			this.WheelRR.motorTorque = (float)-15;
+			this.WheelRR.motorTorque = -15;
 		}
 		// rpm / 60 * 360 is degrees per second. 120 rpm spins the mesh 720 degrees a second.
-		this.TireFrontLeftMesh.Rotate(this.WheelFL.rpm / (float)60 * (float)360 * Time.deltaTime, (float)0, (float)0);
-		this.TireFrontRightMesh.Rotate(this.WheelFR.rpm / (float)60 * (float)360 * Time.deltaTime, (float)0, (float)0);
-		this.TireRareLeftMesh.Rotate(this.WheelRL.rpm / (float)60 * (float)360 * Time.deltaTime, (float)0, (float)0);
-		this.TireRareRightMesh.Rotate(this.WheelRR.rpm / (float)60 * (float)360 * Time.deltaTime, (float)0, (float)0);
+		this.TireFrontLeftMesh.Rotate(this.WheelFL.rpm / 60 * 360 * Time.deltaTime, 0, 0);
+		this.TireFrontRightMesh.Rotate(this.WheelFR.rpm / 60 * 360 * Time.deltaTime, 0, 0);
+		this.TireRareLeftMesh.Rotate(this.WheelRL.rpm / 60 * 360 * Time.deltaTime, 0, 0);
+		this.TireRareRightMesh.Rotate(this.WheelRR.rpm / 60 * 360 * Time.deltaTime, 0, 0);
 		// SteerInput lies in [-1, 1], so the wheels turn at most 30 degrees.
-		this.WheelFL.steerAngle = (float)30 * this.SteerInput;
-		this.WheelFR.steerAngle = (float)30 * this.SteerInput;
+		this.WheelFL.steerAngle = 30 * this.SteerInput;
+		this.WheelFR.steerAngle = 30 * this.SteerInput;
 		// anim turns on once SteerInput passes plus or minus 0.04.
 		if (this.SteerInput * 10f > 0.4f && !this.anim)
 		{
@@ -285,18 +285,18 @@ public class CarPlay_02 : MonoBehaviour
 
 	public void GetWaypoints()
 	{
-		UnityScript.Lang.Array array = (UnityScript.Lang.Array)this.Way_Points_For_Opp_1.GetComponentsInChildren(typeof(Transform));
+		Component[] waypointsInChildren = this.Way_Points_For_Opp_1.GetComponentsInChildren(typeof(Transform));
 		// GetComponentsInChildren includes the parent itself, which the loop skips. That leaves
-		// Count - 1 route points in hierarchy order.
-		this.waypoints = new Transform[array.Count - 1];
+		// Length - 1 route points in hierarchy order.
+		this.waypoints = new Transform[waypointsInChildren.Length - 1];
 		int i = 0;
 		// The last route point must be named "point" plus this count for the lap to wrap.
-		CarPlay_02.pointNo = array.Count - 1;
-		foreach (Transform transform in array)
+		CarPlay_02.pointNo = waypointsInChildren.Length - 1;
+		foreach (Transform waypoint in waypointsInChildren)
 		{
-			if (transform != this.Way_Points_For_Opp_1.transform)
+			if (waypoint != this.Way_Points_For_Opp_1.transform)
 			{
-				this.waypoints[i] = transform;
+				this.waypoints[i] = waypoint;
 				i++;
 			}
 		}
@@ -305,12 +305,12 @@ public class CarPlay_02 : MonoBehaviour
 	public void NavigateTowardsWaypoint()
 	{
 		// The target is placed at the car's own height, so slopes don't affect the bearing.
-		Vector3 vector = this.transform.InverseTransformPoint(new Vector3(this.waypoints[CarPlay_02.currentWaypoint].position.x, this.transform.position.y, this.waypoints[CarPlay_02.currentWaypoint].position.z));
+		Vector3 relativeWaypointPosition = this.transform.InverseTransformPoint(new Vector3(this.waypoints[CarPlay_02.currentWaypoint].position.x, this.transform.position.y, this.waypoints[CarPlay_02.currentWaypoint].position.z));
 		// x / magnitude is the sine of the bearing. Thresholds 15, 30 and 45 brake beyond about
 		// 8.6, 17.5 and 26.7 degrees off course.
 		if (this.level == 1)
 		{
-			if (vector.x / vector.magnitude * (float)100 >= (float)15 || vector.x / vector.magnitude * (float)100 <= (float)-15)
+			if (relativeWaypointPosition.x / relativeWaypointPosition.magnitude * 100 >= 15 || relativeWaypointPosition.x / relativeWaypointPosition.magnitude * 100 <= -15)
 			{
 				this.brakeApply = true;
 			}
@@ -323,7 +323,7 @@ public class CarPlay_02 : MonoBehaviour
 		{
 			if (this.level == 2)
 			{
-				if (vector.x / vector.magnitude * (float)100 >= (float)30 || vector.x / vector.magnitude * (float)100 <= (float)-30)
+				if (relativeWaypointPosition.x / relativeWaypointPosition.magnitude * 100 >= 30 || relativeWaypointPosition.x / relativeWaypointPosition.magnitude * 100 <= -30)
 				{
 					this.brakeApply = true;
 				}
@@ -334,7 +334,7 @@ public class CarPlay_02 : MonoBehaviour
 			}
 			else
 			{
-				if (vector.x / vector.magnitude * (float)100 >= (float)45 || vector.x / vector.magnitude * (float)100 <= (float)-45)
+				if (relativeWaypointPosition.x / relativeWaypointPosition.magnitude * 100 >= 45 || relativeWaypointPosition.x / relativeWaypointPosition.magnitude * 100 <= -45)
 				{
 					this.brakeApply = true;
 				}
@@ -344,9 +344,9 @@ public class CarPlay_02 : MonoBehaviour
 				}
 			}
 		}
-		this.SteerInput = vector.x / vector.magnitude;
+		this.SteerInput = relativeWaypointPosition.x / relativeWaypointPosition.magnitude;
 		// Within 2 units the car advances to the next point.
-		if (vector.magnitude < 2f)
+		if (relativeWaypointPosition.magnitude < 2f)
 		{
 			if (this.waypoints[CarPlay_02.currentWaypoint].name.Equals("point" + CarPlay_02.pointNo))
 			{
