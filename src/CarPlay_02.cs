@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Opponent car driven along the children of "Way_Points_For_Opp_1". Steering, braking and body

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// On-screen brake, boost and indicator buttons, sized from the screen.
