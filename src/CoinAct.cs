@@ -34,19 +34,19 @@ public class CoinAct : MonoBehaviour
 
 	public void Start()
 	{
-		this.w = (float)Screen.width;
-		this.h = (float)Screen.height;
+		this.w = Screen.width;
+		this.h = Screen.height;
 		this.pauseDialogue = (Texture2D)Resources.Load("Pause Menu 1");
 		// Layout is computed once in Start, so later resolution changes are not picked up.
 		this.dpGrp = new Rect(this.w * 0.02f, this.h * 0.02f, this.w * 0.5f, this.w * 0.5f);
 		this.grpRect = new Rect(this.w * 0.5f - 0.5f * (this.h * 1.2f), this.h * 0.5f - 0.45f * (0.95f * this.h), this.h * 1.2f, this.h * 0.95f);
-		this.pauseDialoguePos = new Rect((float)0, this.grpRect.height * 0.15f, this.grpRect.width, this.grpRect.height * 0.7f);
+		this.pauseDialoguePos = new Rect(0, this.grpRect.height * 0.15f, this.grpRect.width, this.grpRect.height * 0.7f);
 		// Buttons are squares 10% of screen width, with their top edge 15% of width above the
 		// bottom. At 1280 wide: 128 px, top at height - 192.
-		this.BoosterRect1 = new Rect((float)(Screen.width - Screen.width * 0.15f), (float)(Screen.height - Screen.width * 0.15f), (float)(Screen.width * 0.1f), (float)(Screen.width * 0.1f));
-		this.indicatorRect = new Rect((float)(Screen.width / 2 - 200), (float)(Screen.height - Screen.width * 0.15f), (float)(Screen.width * 0.1f), (float)(Screen.width * 0.1f));
-		this.indicatorRect1 = new Rect((float)(Screen.width / 2 + 150), (float)(Screen.height - Screen.width * 0.15f), (float)(Screen.width * 0.1f), (float)(Screen.width * 0.1f));
-		this.BoosterRect = new Rect((float)(Screen.width - Screen.width * 0.95f), (float)(Screen.height - Screen.width * 0.15f), (float)(Screen.width * 0.1f), (float)(Screen.width * 0.1f));
+		this.BoosterRect1 = new Rect(Screen.width - Screen.width * 0.15f, Screen.height - Screen.width * 0.15f, Screen.width * 0.1f, Screen.width * 0.1f);
+		this.indicatorRect = new Rect(Screen.width / 2 - 200, Screen.height - Screen.width * 0.15f, Screen.width * 0.1f, Screen.width * 0.1f);
+		this.indicatorRect1 = new Rect(Screen.width / 2 + 150, Screen.height - Screen.width * 0.15f, Screen.width * 0.1f, Screen.width * 0.1f);
+		this.BoosterRect = new Rect(Screen.width - Screen.width * 0.95f, Screen.height - Screen.width * 0.15f, Screen.width * 0.1f, Screen.width * 0.1f);
 	}
 
 	public void OnGUI()
