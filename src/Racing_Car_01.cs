@@ -196,8 +196,7 @@ public virtual void Start () {
 						// the screen size.
 						float x = (Screen.width * 0.5f / Screen.width);
 						Vector3 pos = text.transform.position;
-						Vector3 _pos = pos = new Vector3( x, pos.y, pos.z);
-						text.transform.position = _pos;
+						text.transform.position = new Vector3( x, pos.y, pos.z);
 			
 						timeText.fontSize = (int)(Screen.height * 0.1);
 						timeText.text = string.Empty;
@@ -234,13 +233,11 @@ public virtual void Awake () {
 /// obstacle. Every result sets Time.timeScale to 0, which freezes physics until a button sets it
 /// back to 1.
 /// </summary>
-public virtual void OnCollisionEnter (Collision cool) {
-
-			int allPoints = 0;
+public virtual void OnCollisionEnter (Collision collision) {
 
 			// This full-health check runs before the obstacle damage below, so it uses the health
 			// the car had before this collision.
-			if (health==100&&cool.gameObject.name=="stay1") //After colliding with the parking bay
+			if (health==100&&collision.gameObject.name=="stay1") //After colliding with the parking bay
 			{
 				
 						Debug.Log("Vehicle Parked with" + health + "Health");
@@ -261,9 +258,9 @@ public virtual void OnCollisionEnter (Collision cool) {
 				}
 			// Obstacles are matched by their exact object names, so renaming them in the scene
 			// stops the damage.
-			if(cool.gameObject.name == "B1"||cool.gameObject.name == "Concrete_Barrier_029"||cool.gameObject.name == "1"
-			||cool.gameObject.name == "2"||cool.gameObject.name == "3"||cool.gameObject.name == "BL1"
-			||cool.gameObject.name == "GameObject")
+			if(collision.gameObject.name == "B1"||collision.gameObject.name == "Concrete_Barrier_029"||collision.gameObject.name == "1"
+			||collision.gameObject.name == "2"||collision.gameObject.name == "3"||collision.gameObject.name == "BL1"
+			||collision.gameObject.name == "GameObject")
 			{
 					CarCollideSound.audio.Play();
 					Debug.Log("Hit player");
@@ -283,7 +280,7 @@ public virtual void OnCollisionEnter (Collision cool) {
 			// Each health band sets exactly one of the result flags (park, park1, park2, noPts,
 			// gmaeOVer), and OnGUI draws the result screen for that flag. Full health gives 1000
 			// points, 75 to 99 gives 750, 50 to 74 gives 500, and 1 to 48 gives nothing.
-			if (health <= 99 && health >= 75 &&cool.gameObject.name=="stay1") {//At this value player will get picked
+			if (health <= 99 && health >= 75 &&collision.gameObject.name=="stay1") {//At this value player will get picked
 				Time.timeScale = 0;
 						Debug.Log("Vehicle Parked with" + health + "Health");
 						scoring = scoring + 750;
@@ -298,7 +295,7 @@ public virtual void OnCollisionEnter (Collision cool) {
 						
 						CurSpeed = 0;
 				}
-			if (health <= 74 && health >= 50 && cool.gameObject.name=="stay1") {//At this value player will get peerly picked
+			if (health <= 74 && health >= 50 && collision.gameObject.name=="stay1") {//At this value player will get peerly picked
 						Debug.Log("Vehicle Parked with" + health + "Health");
 						scoring = scoring + 500;
 						print ( "Points " + scoring);
@@ -314,7 +311,7 @@ public virtual void OnCollisionEnter (Collision cool) {
 						
 						Time.timeScale = 0;
 				}
-			if (health < 49 && health >= 1 &&cool.gameObject.name=="stay1") {//At this value player will get scolded
+			if (health < 49 && health >= 1 &&collision.gameObject.name=="stay1") {//At this value player will get scolded
 						scoring = scoring + 0;
 						print ( "Points " + scoring);
 						PlayerPrefs.SetInt("ScorePrefs",scoring);
@@ -343,7 +340,7 @@ public virtual void OnCollisionEnter (Collision cool) {
 						noPts=false;
 						gmaeOVer=true;
 						
-						CurSpeed = allPoints;
+						CurSpeed = 0;
 						Time.timeScale = 0;
 				}
 			}
@@ -881,16 +878,14 @@ public virtual void StartGame () {
 					text.text = string.Empty + (int)(Time.time - time);
 					float x = (Screen.width * 0.5f - text.GetScreenRect().width / 2) / Screen.width;
 					Vector3 pos = text.transform.position;
-					Vector3 _pos = pos = new Vector3( x, pos.y, pos.z);
-					text.transform.position = _pos;
+					text.transform.position = new Vector3( x, pos.y, pos.z);
 			}
 			else if (Time.time - time >= 4)
 			{
 					text.text = "Go!";
 					float x = (Screen.width * 0.5f - text.GetScreenRect().width / 2) / Screen.width;
 					Vector3 pos = text.transform.position;
-					Vector3 _pos = pos = new Vector3( x, pos.y, pos.z);
-					text.transform.position = _pos;
+					text.transform.position = new Vector3( x, pos.y, pos.z);
 					
 					start = true;
 					time = Time.time + 4;
