@@ -81,23 +81,22 @@ public class SmoothFollow : MonoBehaviour
     {
         // Following runs in LateUpdate so it reads the target's pose after that frame's movement.
         if (!target) return; 
-        float num = target.eulerAngles.y; 
-        float num2 = target.position.y + height; 
-        float y = transform.eulerAngles.y; 
-        float y2 = transform.position.y; 
+        float wantedRotationAngle = target.eulerAngles.y;
+        float wantedHeight = target.position.y + height;
+        float currentRotationAngle = transform.eulerAngles.y;
+        float currentHeight = transform.position.y;
         // The damping factor times deltaTime is the blend fraction per frame. At 3 and 60 fps,
         // 0.05 of the yaw gap closes each frame.
-        y = Mathf.LerpAngle(y, num, rotationDamping * Time.deltaTime); 
-        y2 = Mathf.Lerp(y2, num2, heightDamping * Time.deltaTime); 
-        Quaternion rotation = Quaternion.Euler(0f, y, 0f); 
+        currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
+        currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
+        Quaternion rotation = Quaternion.Euler(0f, currentRotationAngle, 0f);
         // Placement is redone from the target every frame, so the horizontal offset is exact and
         // only yaw and height lag.
         transform.position = target.position;
         transform.position -= rotation * Vector3.forward * distance; 
-        float y3 = y2; 
         Vector3 position = transform.position; 
         // The damped height replaces the y from the offset step.
-        position.y = y3; 
+        position.y = currentHeight;
         transform.position = position; 
         transform.LookAt(target);
     }

@@ -21,10 +21,9 @@ public class VehicleRotation : MonoBehaviour
     {
         // 0.35 degrees per fixed step. At the default 0.02 s timestep, that is 17.5 degrees per
         // second.
-        float num = transform.rotation.eulerAngles.y + 0.35f; 
         Quaternion rotation = transform.rotation; 
         Vector3 eulerAngles = rotation.eulerAngles; 
-        eulerAngles.y = num; 
+        eulerAngles.y += 0.35f;
         rotation.eulerAngles = eulerAngles; 
         transform.rotation = rotation;
     }
