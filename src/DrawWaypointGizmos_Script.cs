@@ -26,15 +26,14 @@ public class DrawWaypointGizmos_Script : MonoBehaviour
 	{
 		Component[] componentsInChildren = this.gameObject.GetComponentsInChildren(typeof(Transform));
 		int i = 0;
-		Component[] array = componentsInChildren;
-		Transform transform;
-		for (int length = array.Length; i < length; i++)
+		Transform wayPoint;
+		for (int length = componentsInChildren.Length; i < length; i++)
 		{
-			transform = (Transform)array[i];
-			Gizmos.DrawSphere(transform.position, 0.2f);
+			wayPoint = (Transform)componentsInChildren[i];
+			Gizmos.DrawSphere(wayPoint.position, 0.2f);
 			Gizmos.color = Color.green;
-			Gizmos.DrawLine(this.lastWayPoint, transform.position);
-			this.lastWayPoint = transform.position;
+			Gizmos.DrawLine(this.lastWayPoint, wayPoint.position);
+			this.lastWayPoint = wayPoint.position;
 		}
 	}
 }
