@@ -71,8 +71,8 @@ public bool anim = true;
 private Rect CarRect;
 private Rect CarRectB;
 
-private Rect indicatorB;
-private Rect indicatorB1;
+private Rect indicatorRect;
+private Rect indicatorRect1;
 
 public Light indiL;
 public Light indiR;
@@ -173,8 +173,8 @@ public virtual void Start () {
 						CarRect = new Rect(Screen.width - Screen.width * 0.15f, Screen.height - Screen.width * 0.15f, Screen.width * 0.1f, Screen.width * 0.1f);
 						CarRectB = new Rect(Screen.width - Screen.width * 0.95f, Screen.height - Screen.width * 0.15f, Screen.width * 0.1f, Screen.width * 0.1f);	
 			
-						indicatorB = new Rect((Screen.width/2)-200, Screen.height - Screen.width * 0.15f, Screen.width * 0.1f, Screen.width * 0.1f);
-						indicatorB1 = new Rect((Screen.width/2)+150, Screen.height - Screen.width * 0.15f, Screen.width * 0.1f, Screen.width * 0.1f);
+						indicatorRect = new Rect((Screen.width/2)-200, Screen.height - Screen.width * 0.15f, Screen.width * 0.1f, Screen.width * 0.1f);
+						indicatorRect1 = new Rect((Screen.width/2)+150, Screen.height - Screen.width * 0.15f, Screen.width * 0.1f, Screen.width * 0.1f);
 			
 						pauseStyle.normal.background = (Texture2D)Resources.Load("Paus");
 						pauseStyle.hover.background = (Texture2D)Resources.Load("Paus SLC");
@@ -710,7 +710,7 @@ public virtual void Update () {
 												SetMotorTorque(-35);
 
 										// An indicator area switches once a touch, as the finger comes down.
-										if(indicatorB.Contains(touchPos) && touch.phase == TouchPhase.Began)
+										if(indicatorRect.Contains(touchPos) && touch.phase == TouchPhase.Began)
 										{
 												if(!leftIndicatorEnabled)
 												{
@@ -727,7 +727,7 @@ public virtual void Update () {
 												indiL.enabled = !indiL.enabled;
 										}
 
-										if(indicatorB1.Contains(touchPos) && touch.phase == TouchPhase.Began)
+										if(indicatorRect1.Contains(touchPos) && touch.phase == TouchPhase.Began)
 										{
 												if(!rightIndicatorEnabled)
 												{
